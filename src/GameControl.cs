@@ -194,6 +194,7 @@ public class GameControl : MonoBehaviour {
 	public void MainMenuClicked(GameObject obj)
 	{
 		obj.transform.localScale = new Vector3(0.8f,0.8f,0.8f);
+		Time.timeScale = 1f;
 		Application.LoadLevel (0);
 	}
 
