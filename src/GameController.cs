@@ -217,6 +217,7 @@ public class GameController : MonoBehaviour
 		Constants.gameOver = false;
 		Constants.gameComplete = false;
 		Constants.gamePause = false;
+		Constants.carDrive = false;
 
 		PauseDialogue = GameObject.Find ("PauseDialogue");
 		GameOverDialogue = GameObject.Find ("GameOverDialogue");
@@ -261,63 +262,63 @@ public class GameController : MonoBehaviour
 		// Hit points and the enemy total shown by KillCounter, per level; e.g. level 2 gives 600
 		// hit points and 5 enemies. A level outside 1 to 15 leaves both as they were.
 		if (Constants.level == 1) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 500;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 500;
 			Constants.numberOfEnemies = 3;  
 		} 
 		else if (Constants.level == 2) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 600;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 600;
 			Constants.numberOfEnemies = 5;
 		}
 		else if (Constants.level == 3) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 600;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 600;
 			Constants.numberOfEnemies = 6;
 		}
 		else if (Constants.level == 4) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 700;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 700;
 			Constants.numberOfEnemies = 8;
 		}
 		else if (Constants.level == 5) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 700;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 700;
 			Constants.numberOfEnemies = 9;
 		}
 		else if (Constants.level == 6) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 800;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 800;
 			Constants.numberOfEnemies = 10;
 		}
 		else if (Constants.level == 7) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 500;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 500;
 			Constants.numberOfEnemies = 5;
 		}
 		else if (Constants.level == 8) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 800;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 800;
 			Constants.numberOfEnemies = 10;
 		}
 		else if (Constants.level == 9) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 900;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 900;
 			Constants.numberOfEnemies = 9;
 		}
 		else if (Constants.level == 10) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 900;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 900;
 			Constants.numberOfEnemies = 8;
 		}
 		else if (Constants.level == 11) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 1000;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 1000;
 			Constants.numberOfEnemies = 10;
 		}
 		else if (Constants.level == 12) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 1000;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 1000;
 			Constants.numberOfEnemies = 9;
 		}
 		else if (Constants.level == 13) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 800;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 800;
 			Constants.numberOfEnemies = 13;
 		}
 		else if (Constants.level == 14) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 800;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 800;
 			Constants.numberOfEnemies = 15;
 		}
 		else if (Constants.level == 15) {
-			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> ().hitPoints = 800;
+			GameObject.Find("GameController").GetComponent<GameController>().FPS.transform.GetComponentInChildren<FPSPlayer> (true).hitPoints = 800;
 			Constants.numberOfEnemies = 16;
 		}
 			
@@ -373,7 +374,7 @@ public class GameController : MonoBehaviour
 			CarControls.SetActive (false);
 			CarCamera.SetActive (false);
 
-			FPS.transform.GetComponentInChildren<InputControl>().gameObject.transform.position = GameObject.Find("PlayerPosition").transform.position;
+			FPS.transform.GetComponentInChildren<InputControl>(true).gameObject.transform.position = GameObject.Find("PlayerPosition").transform.position;
 
 			FPS.SetActive (true);
 			crossHair.SetActive(true);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LevelSelection : MonoBehaviour {
 
-	string st;
+	string st = "Scene1";
 	public GameObject loading;
 	public AudioClip buttonSound;
 	public AudioSource aud;

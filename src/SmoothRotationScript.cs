@@ -80,13 +80,13 @@ public class SmoothRotationScript : MonoBehaviour {
 
 
 				Debug.Log("rotx "+rotx);
-				// SmoothDamp eases the shown angles toward the targets over about smoothTime
-				// seconds.
-				xSmooth=Mathf.SmoothDamp(xSmooth,rotx, ref xVelocity, smoothTime);
-				ySmooth=Mathf.SmoothDamp(ySmooth,roty, ref yVelocity, smoothTime);
-				// Pitch goes on X and negated yaw on Y, with roll held at 0.
-				transform.localEulerAngles = new Vector3(ySmooth,-xSmooth,0);
 			}
 		}
+		// SmoothDamp eases the shown angles toward the targets over about smoothTime
+		// seconds, also in the frames after the finger is lifted.
+		xSmooth=Mathf.SmoothDamp(xSmooth,rotx, ref xVelocity, smoothTime);
+		ySmooth=Mathf.SmoothDamp(ySmooth,roty, ref yVelocity, smoothTime);
+		// Pitch goes on X and negated yaw on Y, with roll held at 0.
+		transform.localEulerAngles = new Vector3(ySmooth,-xSmooth,0);
 	}
 }

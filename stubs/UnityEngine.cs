@@ -50,12 +50,12 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 
-        /// <summary>The object itself whatever its state, then its children depth first.</summary>
+        /// <summary>The object itself, then its children depth first; inactive ones only when asked for.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component =>
-            GetComponents<T>().Concat(transform.children.Where(c => includeInactive || c.gameObject.activeInHierarchy)
+            !includeInactive && !activeInHierarchy ? new T[0] : GetComponents<T>().Concat(transform.children.Where(c => includeInactive || c.gameObject.activeInHierarchy)
                 .SelectMany(c => c.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray();
 
-        public T GetComponentInChildren<T>() where T : Component => GetComponentsInChildren<T>(false).FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
         public T GetComponentInParent<T>() where T : Component =>
             GetComponent<T>() ?? transform.parent?.gameObject.GetComponentInParent<T>();
@@ -74,7 +74,7 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public string tag => gameObject.tag;
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() where T : Component => gameObject.GetComponentInChildren<T>();
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component => gameObject.GetComponentInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() where T : Component => gameObject.GetComponentInParent<T>();
     }
 

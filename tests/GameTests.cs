@@ -98,6 +98,9 @@ public class GameTests
         Engine.Load(1);
         Play("wait 0.1\ncall LevelSelection LevelSelection.Back\nwait 0.1");
         Assert.Equal(0, Application.loadedLevel);
+        Engine.Load(1);
+        Play("wait 0.1\ncall LevelSelection LevelSelection.Play\nwait 0.1");
+        Assert.Equal(2, Application.loadedLevel);
     }
 
     [Fact]
@@ -356,6 +359,8 @@ public class GameTests
         Assert.Equal(-7.2f, look.rotx, 3);
         for (int i = 0; i < 40; i++) Play("touch 0 -1000 2");
         Assert.InRange(view.transform.localEulerAngles.x, 49f, 50f);
+        Play("touch 100 0 2\nwait 2");
+        Assert.Equal(-look.rotx, view.transform.localEulerAngles.y, 2);
     }
 
     [Fact]
