@@ -52,7 +52,7 @@ namespace UnityEngine
 
         /// <summary>The object itself, then its children depth first; inactive ones only when asked for.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component =>
-            !includeInactive && !activeInHierarchy ? new T[0] : GetComponents<T>().Concat(transform.children.Where(c => includeInactive || c.gameObject.activeInHierarchy)
+            !includeInactive && !activeInHierarchy ? new T[0] : GetComponents<T>().Concat(transform.children
                 .SelectMany(c => c.gameObject.GetComponentsInChildren<T>(includeInactive))).ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
