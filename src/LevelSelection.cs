@@ -67,6 +67,6 @@ public class LevelSelection : MonoBehaviour {
 	public void Back()
 	{
 		aud.PlayOneShot(buttonSound);
-		Application.LoadLevel("MAinMenu");
+		Application.LoadLevel("MainMenu");
 	}
 }

@@ -215,10 +215,10 @@ namespace UnityEngine
     {
         public static int loadedLevel { get; internal set; }
 
-        /// <summary>Takes effect at the start of the next frame; names match case-insensitively.</summary>
+        /// <summary>Takes effect at the start of the next frame.</summary>
         public static void LoadLevel(string name)
         {
-            int index = Engine.scenes.FindIndex(s => string.Equals(s.name, name, StringComparison.OrdinalIgnoreCase));
+            int index = Engine.scenes.FindIndex(s => s.name == name);
             if (index < 0) Debug.Log("Error: scene '" + name + "' is not in the build");
             else LoadLevel(index);
         }
